@@ -17,8 +17,8 @@ namespace Rooster
 		
 		public void LoadStartApp()
 		{
-			adEventListener = new StartAppAd.AdEventListenerImplementation();
-			videoListener = new StartAppAd.VideoListenerImplementation();
+			adEventListener = new AdEventListenerImplementation();
+			videoListener = new VideoListenerImplementation();
 			
 			StartAppWrapper.setVideoListener(videoListener);
 		}

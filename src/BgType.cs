@@ -1,0 +1,5 @@
+public enum BgType
+{
+    Light,
+    Dark
+}

@@ -1,0 +1,5 @@
+public enum DeepOutType
+{
+    Up,
+    Down
+}

@@ -1,0 +1,6 @@
+public enum EnemyType
+{
+    Walk,
+    WalkRevert,
+    ByPath
+}

@@ -1,0 +1,4 @@
+public enum PlayerStatus
+{
+    Mara = 1
+}

@@ -1,0 +1,6 @@
+namespace Rooster {
+	public enum ScreenType {
+		HORIZONTAL,
+		VERTICAL
+	}
+}
