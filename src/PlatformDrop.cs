@@ -15,7 +15,7 @@ public class PlatformDrop : MonoBehaviour
         }
         isDrop = true;
         GetComponent<Rigidbody2D>().isKinematic = false;
-        GetComponent<BoxCollider2D>().isTrigger = true;
+        GetComponent<BoxCollider2D>().enabled = false;
         Destroy(gameObject, 2f);
     }
 }
