@@ -265,7 +265,7 @@ public static class Scenes
         enemy.enemyName = name;
         enemy.score = 100;
         enemy.PlatformLayerMask = 1 << Ground;
-        Box(Make("EnemyHead", 0, 0.55f, go, "EnemyHead", EnemyHead), 0.6f, 0.3f, true);
+        Box(Make("EnemyHead", 0, 0.75f, go, "EnemyHead", EnemyHead), 0.6f, 0.3f, true);
         return enemy;
     }
 

@@ -10,6 +10,8 @@ public class GameManager : SingletonGame<GameManager>
 
     private void Start()
     {
+        // Restart from the pause panel arrives here still at timeScale 0.
+        Time.timeScale = 1;
         SoundManager.Instance.PlayMusic("theme");
     }
 
