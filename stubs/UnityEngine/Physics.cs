@@ -86,17 +86,11 @@ namespace UnityEngine
         {
             get { return collider.transform; }
         }
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float fraction;
 
         public Transform transform
@@ -131,7 +125,7 @@ namespace UnityEngine
                 float t0 = 0, t1 = 1;
                 if (Slab(start.x, d.x, b.Min.x, b.Max.x, ref t0, ref t1) && Slab(start.y, d.y, b.Min.y, b.Max.y, ref t0, ref t1) && t0 < hit.fraction)
                 {
-                    hit = new RaycastHit2D { collider = b, fraction = t0, point = start + d * t0 };
+                    hit = new RaycastHit2D { collider = b, fraction = t0 };
                 }
             }
             return hit;

@@ -21,7 +21,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        LeftArrow, RightArrow, UpArrow, DownArrow, Escape
+        LeftArrow, RightArrow, UpArrow, Escape
     }
 
     public static class Input
@@ -71,7 +71,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
         public static void SetInt(string key, int value) { S.ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { S.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { S.strings[key] = value; Save(); }
