@@ -100,7 +100,7 @@ namespace StandIn
             foreach (Component c in Live().SelectMany(g => g.components).Where(c => c.awoken && !c.started && (!(c is Behaviour b) || b.enabled)).ToList())
             {
                 c.started = true;
-                if (c.gameObject.activeInHierarchy) Call(c, "Start");
+                Call(c, "Start");
             }
             if (Time.deltaTime > 0) Physics2D.Step(Time.deltaTime);
             WWW.WaitAll();
@@ -122,10 +122,7 @@ namespace StandIn
 
         static void Each(string message)
         {
-            foreach (Component c in Scripts(message).ToList())
-            {
-                if (c.gameObject.activeInHierarchy) Call(c, message);
-            }
+            foreach (Component c in Scripts(message).ToList()) Call(c, message);
         }
 
         public static void Run(float seconds)
@@ -168,7 +165,7 @@ namespace StandIn
         internal static void Call(Component c, string name, object arg = null)
         {
             MethodInfo m = Find(c.GetType(), name);
-            if (m == null || c.destroyed) return;
+            if (m == null || c.destroyed || !c.gameObject.activeInHierarchy) return;
             try
             {
                 m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
@@ -196,6 +193,7 @@ namespace StandIn
         static void Remove(GameObject go)
         {
             foreach (Transform child in go.transform.children.ToList()) Remove(child.gameObject);
+            if ((object)go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
             objects.Remove(go);
