@@ -97,7 +97,7 @@ namespace StandIn
             frame++;
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
-            foreach (Component c in Live().SelectMany(g => g.components).Where(c => c.awoken && !c.started && (!(c is Behaviour b) || b.enabled)).ToList())
+            foreach (Component c in Scripts("Start").Where(c => c.awoken && !c.started).ToList())
             {
                 c.started = true;
                 Call(c, "Start");
