@@ -50,9 +50,8 @@ namespace DG.Tweening
             begin = null;
             elapsed += dt;
             Reach(elapsed);
-            bool over = loops >= 0 && elapsed >= duration * loops;
-            float p = duration <= 0 || over ? 1 : elapsed % duration / duration;
-            if (!over && loopType == LoopType.Yoyo && (int)(elapsed / duration) % 2 == 1) p = 1 - p;
+            bool over;
+            float p = Ticker.Loop(elapsed, duration, loops, loopType == LoopType.Yoyo, out over);
             if (apply != null) apply(ease == Ease.InSine ? 1 - (float)Math.Cos(p * Math.PI / 2) : p);
             if (over && onComplete != null) onComplete();
             return !over;

@@ -40,11 +40,8 @@ namespace Holoville.HOTween
                 if (target == null) return false;
                 if (tweener.paused) return true;
                 elapsed += dt;
-                int pass = (int)(elapsed / duration);
-                bool over = parms.loops >= 0 && pass >= parms.loops;
-                float p = over ? 1 : elapsed % duration / duration;
-                if (!over && parms.loopType == LoopType.Yoyo && pass % 2 == 1) p = 1 - p;
-                target.position = Ticker.Along(parms.path.points, p);
+                bool over;
+                target.position = Ticker.Along(parms.path.points, Ticker.Loop(elapsed, duration, parms.loops, parms.loopType == LoopType.Yoyo, out over));
                 return !over;
             });
             return tweener;

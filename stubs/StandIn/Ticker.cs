@@ -40,6 +40,16 @@ namespace StandIn
             }
         }
 
+        // How far along a tween is after elapsed seconds, with loops passes (-1: forever) of duration
+        // seconds; a yoyo loop runs every other pass backwards.
+        internal static float Loop(float elapsed, float duration, int loops, bool yoyo, out bool over)
+        {
+            over = loops >= 0 && elapsed >= duration * loops;
+            if (over) return 1;
+            float p = elapsed % duration / duration;
+            return yoyo && (int)(elapsed / duration) % 2 == 1 ? 1 - p : p;
+        }
+
         // The point at fraction p of the way along the line through the points.
         internal static Vector3 Along(Vector3[] points, float p)
         {
