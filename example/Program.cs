@@ -32,7 +32,7 @@ public static class Program
                 case "put":
                     if (go == null) Console.WriteLine("no object " + w[1]);
                     else if (w[0] == "put") go.transform.position = new Vector3(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture));
-                    else if (w[0] == "send") go.SendMessage(w[2]);
+                    else if (w[0] == "send") go.SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out int n) ? n : w[3]);
                     else
                     {
                         if (w[0] != "release") go.SendMessage("OnPress", true);
@@ -40,7 +40,7 @@ public static class Program
                         if (w[0] == "tap") go.SendMessage("OnClick");
                     }
                     break;
-                default: Console.WriteLine("commands: wait S, key K, keyup K, press OBJ, release OBJ, tap OBJ, send OBJ M, put OBJ X Y, load SCENE, dump, quit"); break;
+                default: Console.WriteLine("commands: wait S, key K, keyup K, press OBJ, release OBJ, tap OBJ, send OBJ M [V], put OBJ X Y, load SCENE, dump, quit"); break;
             }
         }
         AdService.Stop();

@@ -174,6 +174,10 @@ namespace StandIn
             {
                 Error(e.InnerException);
             }
+            catch (ArgumentException e)
+            {
+                Error(e);
+            }
         }
 
         internal static void Destroy(GameObject go, float delay)
@@ -232,6 +236,7 @@ namespace StandIn
         static void Dump(GameObject go, string indent, StringBuilder text)
         {
             text.Append(indent + go.name + " " + go.transform.position);
+            if (!go.transform.localScale.Equals(Vector3.one)) text.Append(" scale " + go.transform.localScale);
             foreach (string s in go.components.Select(c => c.Show()).Where(s => s != null)) text.Append(" " + s);
             text.AppendLine();
             foreach (Transform child in go.transform.children.Where(t => t.gameObject.activeSelf)) Dump(child.gameObject, indent + "  ", text);

@@ -106,7 +106,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        const float Skin = 0.0001f;
         static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> triggers = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
@@ -156,7 +155,7 @@ namespace UnityEngine
                     foreach (BoxCollider2D o in solid.Where(o => o.Body != body))
                     {
                         Vector2 v = b.Overlap(o);
-                        if (v.x <= Skin || v.y <= Skin) continue;
+                        if (v.x < 0 || v.y < 0) continue;
                         bool alongX = v.x < v.y;
                         float side = alongX ? Math.Sign(b.Min.x - o.Min.x) : Math.Sign(b.Min.y - o.Min.y);
                         if (side == 0) side = 1;
