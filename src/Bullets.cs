@@ -45,7 +45,7 @@ public class Bullets : BulletBase
         // Only untagged colliders make it bounce; the force is applied at the bullet's own centre.
         if (col.collider.CompareTag("Untagged"))
         {
-            rigid2D.AddForceAtPosition(new Vector2(10f, 40f), transform.position);
+            rigid2D.AddForceAtPosition(new Vector2(10f * direction, 40f), transform.position);
             bounceUp = true;
             hitPosition = transform.position.y;
         }

@@ -169,6 +169,7 @@ public class EnemyMove : EnemyBase
         // Destroys the parent object, so this enemy must have a parent.
         if (isDie) return;
         GameManager.Instance.UpdateScore(score, enmTrans);
+        isDie = true;
         boxCollider2D.enabled = false;
         SoundManager.Instance.PlaySound("enm_die");
         Destroy(gameObject.transform.parent.gameObject);

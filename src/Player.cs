@@ -170,8 +170,10 @@ public class Player : MonoBehaviour
                     LoseStatus();
                     DOTween.Sequence().AppendInterval(2f).AppendCallback(delegate
                     {
+                        if (this == null)
+                            return;
                         isLoseStatus = false;
-                        protect.SetActive(false);
+                        protect.SetActive(isProtected);
                     });
                 }
                 else
@@ -193,8 +195,10 @@ public class Player : MonoBehaviour
                 LoseStatus();
                 DOTween.Sequence().AppendInterval(2f).AppendCallback(delegate
                 {
+                    if (this == null)
+                        return;
                     isLoseStatus = false;
-                    protect.SetActive(false);
+                    protect.SetActive(isProtected);
                 });
             }
             else
@@ -234,6 +238,8 @@ public class Player : MonoBehaviour
                 });
                 isProtected = true;
                 PoolUtils.Despawn(col.transform);
+                // A new star restarts the 12 seconds instead of ending with the earlier one.
+                StopCoroutine("PlayerProtected");
                 StartCoroutine("PlayerProtected");
             }
         }
@@ -361,6 +367,10 @@ public class Player : MonoBehaviour
     #region Player Movement
     void Update()
     {
+        // A dead body takes no more input; it only falls until it is destroyed.
+        if (isDie)
+            return;
+
         // Grounded frames reset vertical speed so gravity does not pile up while standing.
         if (_controller.isGrounded)
             _velocity.y = 0;
@@ -697,6 +707,8 @@ public class Player : MonoBehaviour
         {
             DOTween.Sequence().AppendInterval(0.05f).AppendCallback(delegate
             {
+                if (this == null)
+                    return;
                 playerTrans.localScale = Vector3.one;
                 cantFire = false;
             });

@@ -92,6 +92,7 @@ public class RoosterCrossAdManager : Rooster.Singleton<RoosterCrossAdManager>
 					});
 				} catch (Exception) {
 					Debug.LogError("[FAIL] No connect to server");
+					SingletonGame<AdsManager>.Instance.LoadAds();
 				}
 			} else {
 				// With an empty settings reply, ads still load, but Game, GameList and GameBanners

@@ -62,6 +62,12 @@ public class PlayerPrefsX
         Put(key, new[] { value.x, value.y });
     }
 
+    public static Vector3 GetVector3(string key, Vector3 def)
+    {
+        float[] f = Floats(key, def.x, def.y, def.z);
+        return new Vector3(f[0], f[1], f[2]);
+    }
+
     public static void SetVector3(string key, Vector3 value)
     {
         Put(key, new[] { value.x, value.y, value.z });

@@ -24,6 +24,12 @@ public class HelperTests
         public bool unknown;
     }
 
+    public struct Spot
+    {
+        public int i;
+        public Vector3 v;
+    }
+
     [Fact]
     public void ProgressAddsUpAndResetsToTheStart()
     {
@@ -61,6 +67,10 @@ public class HelperTests
         Assert.Equal(saved.a, back.a);
         Assert.Equal(saved.list, back.list);
         Assert.Equal(0, PlayerPrefsX2.GetObject("other", new Saved()).i);
+
+        Assert.True(PlayerPrefsX2.SetObject("spot", new Spot { i = 4, v = new Vector3(1, 2, 3) }));
+        Spot spot = PlayerPrefsX2.GetObject("spot", new Spot());
+        Assert.Equal(new object[] { 4, new Vector3(1, 2, 3) }, new object[] { spot.i, spot.v });
     }
 
     [Fact]

@@ -176,6 +176,16 @@ public class MenuTests
         Assert.Equal("texture game-d-banner.png", Show<UITexture>("Banner"));
         Engine.Run(5);
         Assert.Equal("texture game-b-banner.png", Show<UITexture>("Banner"));
+        // The game record may come after the catalogue: the banner waits for it.
+        Host.Load("MenuScene");
+        Engine.Run(0.3f);
+        RoosterCrossAdManager ads = Host.Get<RoosterCrossAdManager>("RoosterCrossAdManager");
+        GameData.Game game = ads.Game;
+        ads.Game = null;
+        Engine.Run(1);
+        ads.Game = game;
+        Engine.Run(1);
+        Assert.Equal("texture game-b-banner.png", Show<UITexture>("Banner"));
     }
 
     [Fact]
@@ -202,7 +212,13 @@ public class MenuTests
     {
         Host.Load("MenuScene");
         Engine.Run(1);
+        RoosterCrossAdManager ads = Host.Get<RoosterCrossAdManager>("RoosterCrossAdManager");
+        GameData.Game game = ads.Game;
+        ads.Game = null;
         Engine.Load("MoreGameLandscape");
+        Engine.Run(1);
+        Assert.Equal("", List());
+        ads.Game = game;
         Engine.Run(1);
         string list = "MoreGameItem Game A texture game-a-icon.png; MoreGameItem Game C texture game-c-icon.png; MoreGameItem Game D texture game-d-icon.png; ";
         Assert.Equal(list, List());

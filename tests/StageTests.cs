@@ -183,6 +183,14 @@ public class StageTests
         Engine.Run(0.1f);
         Assert.Contains("sound kick", Engine.Events);
         Assert.Equal(2, GameSharePref.GetPlayerStatus());
+        Host.Put("Player", 20, 0.5f);
+        Engine.Run(2.5f);
+        Host.Put("Player", 17, 0.5f);
+        Engine.Run(0.1f);
+        Host.Put("Player", 20, 0.5f);
+        Engine.Run(0.2f);
+        Assert.NotNull(Host.Find("Protect"));
+        Assert.DoesNotContain("sound mariodie", Engine.Events);
         Engine.Run(12);
         Assert.Null(Host.Find("Protect"));
         Assert.Equal("music theme", Engine.Events.Last());

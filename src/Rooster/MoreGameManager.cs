@@ -24,13 +24,13 @@ namespace Rooster {
 		}
 		
 		/// <summary>
-		/// Polls every 0.2 s until RoosterCrossAdManager has filled GameList, then builds the list
-		/// once.
+		/// Polls every 0.2 s until RoosterCrossAdManager has filled GameList and Game, then builds
+		/// the list once.
 		/// </summary>
 		private IEnumerator CheckHasData() {
 			while (true) {
 				yield return new WaitForSeconds(0.2f);
-				if (Singleton<RoosterCrossAdManager>.Instance.GameList != null) {
+				if (Singleton<RoosterCrossAdManager>.Instance.GameList != null && Singleton<RoosterCrossAdManager>.Instance.Game != null) {
 					if(Singleton<RoosterCrossAdManager>.Instance.Game.gameSetting.showMoreGame)
 						LoadMoreGame();
 					// Ends the polling even when showMoreGame is off, so the list is never built

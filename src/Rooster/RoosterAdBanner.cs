@@ -20,7 +20,7 @@ namespace Rooster {
 		private IEnumerator CheckHasData() {
 			while (true) {
 				yield return new WaitForSeconds(0.5f);
-				if (Singleton<RoosterCrossAdManager>.Instance.GameBanners != null) {
+				if (Singleton<RoosterCrossAdManager>.Instance.GameBanners != null && Singleton<RoosterCrossAdManager>.Instance.Game != null) {
 					if(Singleton<RoosterCrossAdManager>.Instance.Game.gameSetting.showAds){
 						// Reset, then advance id times, so each banner starts at its own offset:
 						// id 2 with five banners starts at index 2.

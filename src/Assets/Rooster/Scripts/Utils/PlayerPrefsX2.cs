@@ -25,8 +25,9 @@ namespace Assets.Rooster.Scripts.Utils
             FieldInfo[] fields = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 
             // For a class T, default is null and new T() runs; for a struct T, default is already
-            // a zeroed value, so the constructor is skipped.
-            T obj = default(T);
+            // a zeroed value, so the constructor is skipped. A struct is filled in one box and
+            // unboxed at the end, so SetValue writes into the value that is returned.
+            object obj = default(T);
             if (obj == null)
             {
                 obj = new T();
@@ -66,6 +67,11 @@ namespace Assets.Rooster.Scripts.Utils
                 else if (field.FieldType == typeof(Vector2))
                 {
                     var value = PlayerPrefsX.GetVector2(key_a, Vector2.zero);
+                    field.SetValue(obj, value);
+                }
+                else if (field.FieldType == typeof(Vector3))
+                {
+                    var value = PlayerPrefsX.GetVector3(key_a, Vector3.zero);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Quaternion))
@@ -138,7 +144,7 @@ namespace Assets.Rooster.Scripts.Utils
             // not reached for a class T.
             if (obj != null)
             {
-                return obj;
+                return (T)obj;
             }
             else
             {
