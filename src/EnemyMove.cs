@@ -53,11 +53,11 @@ public class EnemyMove : EnemyBase
             {
                 // Probes 0.6 units down from a point 0.5 ahead of the enemy; revert keeps that
                 // point in front. No ground there means a ledge.
-                bool raycastRight = Physics2D.Linecast(new Vector2(enmTrans.position.x - 0.5f * revert, enmTrans.position.y), new Vector2(enmTrans.position.x - 0.5f * revert, enmTrans.position.y - 0.6f), PlatformLayerMask);
+                bool groundAhead = Physics2D.Linecast(new Vector2(enmTrans.position.x - 0.5f * revert, enmTrans.position.y), new Vector2(enmTrans.position.x - 0.5f * revert, enmTrans.position.y - 0.6f), PlatformLayerMask);
 
                 // Turn at a wall or a ledge. All four signs must flip together, or the rays and
                 // the motion end up facing different ways.
-                if (isCollider || !raycastRight)
+                if (isCollider || !groundAhead)
                 {
                     FlipFace();
                     lengthRay *= -1;

@@ -50,7 +50,7 @@ public class Player : MonoBehaviour
     private Transform playerTrans;
     private bool isFire;
     private float nextFire;
-    private bool cantFire;
+    private bool canFire;
 
     private bool isLoseStatus;
     private bool isDie;
@@ -82,7 +82,7 @@ public class Player : MonoBehaviour
 
         // On stage "1-1" the fire button is always shown, and the status-based jump height is not
         // applied.
-        if (GameSharePref.GetState() == "1-1")
+        if (GameSharePref.GetStage() == "1-1")
         {  
            SingletonGame<ControllerManager>.Instance.btnFire.gameObject.SetActive(true);
         }
@@ -97,7 +97,7 @@ public class Player : MonoBehaviour
             }
             else if (playerStatus == 3)
             {
-                cantFire = true;
+                canFire = true;
                 jumpHeight = jumpHeightStatusbig;
                 SingletonGame<ControllerManager>.Instance.btnFire.gameObject.SetActive(true);
             }
@@ -451,9 +451,9 @@ public class Player : MonoBehaviour
         // the keyboard.
         _up = false;
 
-        // Shots need the fire button held, cantFire true (set at status 3, cleared after losing
+        // Shots need the fire button held, canFire true (set at status 3, cleared after losing
         // status) and fireRate seconds since the last shot.
-        if (isFire && cantFire && Time.time > nextFire)
+        if (isFire && canFire && Time.time > nextFire)
         {
             if (!GameManager.Instance.IsWin)
             {
@@ -681,7 +681,7 @@ public class Player : MonoBehaviour
         else if(playerStatus == 2)
         {
             playerStatus = 3;
-            cantFire = true;
+            canFire = true;
             jumpHeight = jumpHeightStatusbig;
             SingletonGame<ControllerManager>.Instance.btnFire.gameObject.SetActive(true);
         }
@@ -710,7 +710,7 @@ public class Player : MonoBehaviour
                 if (this == null)
                     return;
                 playerTrans.localScale = Vector3.one;
-                cantFire = false;
+                canFire = false;
             });
         }
         

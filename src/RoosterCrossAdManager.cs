@@ -56,8 +56,8 @@ public class RoosterCrossAdManager : Rooster.Singleton<RoosterCrossAdManager>
 					{
 						if (!string.IsNullOrEmpty(gameCallback.json)) {
 							try {
-								GameData.GameDataResponse resp1 = JsonUtils.ParserDataFromJsonString<GameData.GameDataResponse>(gameCallback.json);
-								Game = resp1.data;
+								GameData.GameDataResponse gameResponse = JsonUtils.ParserDataFromJsonString<GameData.GameDataResponse>(gameCallback.json);
+								Game = gameResponse.data;
 								
 								SingletonGame<AdsManager>.Instance.LoadAds();
 								// A new-game promotion takes precedence; the upgrade popup shows
@@ -78,8 +78,8 @@ public class RoosterCrossAdManager : Rooster.Singleton<RoosterCrossAdManager>
 					), allGameCallback => 
 					{
 						if (!string.IsNullOrEmpty(allGameCallback.json)) {
-							GameData.AllGameResponse resp1 = JsonUtils.ParserDataFromJsonString<GameData.AllGameResponse>(allGameCallback.json);
-							GameList = resp1.data.ToList();
+							GameData.AllGameResponse allGameResponse = JsonUtils.ParserDataFromJsonString<GameData.AllGameResponse>(allGameCallback.json);
+							GameList = allGameResponse.data.ToList();
 							
 							GameBanners = GameList.Where(d => d.adRoosterConfig.bannerShow).ToList();
 							if(AdRoosterSetting.displayType == 1) {

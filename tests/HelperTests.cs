@@ -47,11 +47,11 @@ public class HelperTests
         GameSharePref.SaveStage("2-3");
         GameSharePref.SavePlayerStatus(2);
         Assert.Equal(new object[] { 150, 5, 5, "2-3", 2, false },
-            new object[] { GameSharePref.GetScore(), GameSharePref.GetCoin(), GameSharePref.GetLife(), GameSharePref.GetState(), GameSharePref.GetPlayerStatus(), GameSharePref.IsFirst() });
+            new object[] { GameSharePref.GetScore(), GameSharePref.GetCoin(), GameSharePref.GetLife(), GameSharePref.GetStage(), GameSharePref.GetPlayerStatus(), GameSharePref.IsFirst() });
 
         GameSharePref.ResetGame();
         Assert.Equal(new object[] { 0, 0, 3, "1-1", 1, false },
-            new object[] { GameSharePref.GetScore(), GameSharePref.GetCoin(), GameSharePref.GetLife(), GameSharePref.GetState(), GameSharePref.GetPlayerStatus(), GameSharePref.IsFirst() });
+            new object[] { GameSharePref.GetScore(), GameSharePref.GetCoin(), GameSharePref.GetLife(), GameSharePref.GetStage(), GameSharePref.GetPlayerStatus(), GameSharePref.IsFirst() });
     }
 
     [Fact]

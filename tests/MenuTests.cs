@@ -56,7 +56,7 @@ public class MenuTests
         Host.Load("MenuScene");
         Engine.Run(1);
         Assert.Equal(3, GameSharePref.GetLife());
-        Assert.Equal("1-1", GameSharePref.GetState());
+        Assert.Equal("1-1", GameSharePref.GetStage());
         Assert.Equal(1, GameSharePref.GetPlayerStatus());
         Assert.True(SoundManager.Instance.IsMusicOn && SoundManager.Instance.IsSoundOn);
         Assert.Equal("sprite btn_music", Show<tk2dSprite>("btnMusic"));
@@ -68,7 +68,7 @@ public class MenuTests
         Engine.Load("MenuScene");
         Engine.Run(1);
         Assert.Equal(1, GameSharePref.GetLife());
-        Assert.Equal("1-3", GameSharePref.GetState());
+        Assert.Equal("1-3", GameSharePref.GetStage());
         Assert.Equal(1, GameSharePref.GetPlayerStatus());
     }
 

@@ -159,7 +159,7 @@ public class StageTests
         Engine.Run(1.5f);
         Assert.Equal("MenuScene", Engine.Scene);
         Assert.Equal(3, GameSharePref.GetLife());
-        Assert.Equal("1-1", GameSharePref.GetState());
+        Assert.Equal("1-1", GameSharePref.GetStage());
         Assert.Equal(1, GameSharePref.GetPlayerStatus());
         Assert.Equal(0, GameSharePref.GetScore());
         NoExceptions();
@@ -239,7 +239,7 @@ public class StageTests
         Engine.Run(0.5f);
         Host.Press("btnDown");
         Engine.Frame();
-        Assert.Equal("1-2", GameSharePref.GetState());
+        Assert.Equal("1-2", GameSharePref.GetStage());
         Engine.Run(1.4f);
         Assert.Equal("MainGameScene", Engine.Scene);
         Engine.Run(0.2f);
@@ -256,7 +256,7 @@ public class StageTests
         Engine.Run(0.3f);
         Assert.True(GameManager.Instance.IsWin);
         Assert.Null(Host.Find("Player"));
-        Assert.Equal("1-2", GameSharePref.GetState());
+        Assert.Equal("1-2", GameSharePref.GetStage());
         Assert.Contains("sound stage_clear", Engine.Events);
         Engine.Run(2);
         Assert.Equal(0.7f, Y("Flag"), 1);

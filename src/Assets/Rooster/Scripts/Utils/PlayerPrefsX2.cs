@@ -39,11 +39,11 @@ namespace Assets.Rooster.Scripts.Utils
                 // The key joins the caller's key, the full type name, the member kind and the
                 // field name, e.g. "save-Player-Field-hp"; renaming the type or a field orphans
                 // the stored value.
-                string key_a = string.Format("{0}-{1}-{2}-{3}", key, type, field.MemberType, name);
+                string fieldKey = string.Format("{0}-{1}-{2}-{3}", key, type, field.MemberType, name);
 
                 if (field.FieldType == typeof(int))
                 {
-                    var value = PlayerPrefs.GetInt(key_a);
+                    var value = PlayerPrefs.GetInt(fieldKey);
 
                     Debug.Log(value);
 
@@ -51,87 +51,87 @@ namespace Assets.Rooster.Scripts.Utils
                 }
                 else if (field.FieldType == typeof(float))
                 {
-                    var value = PlayerPrefs.GetFloat(key_a);
+                    var value = PlayerPrefs.GetFloat(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(string))
                 {
-                    var value = PlayerPrefs.GetString(key_a);
+                    var value = PlayerPrefs.GetString(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(long))
                 {
-                    var value = PlayerPrefsX.GetLong(key_a);
+                    var value = PlayerPrefsX.GetLong(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Vector2))
                 {
-                    var value = PlayerPrefsX.GetVector2(key_a, Vector2.zero);
+                    var value = PlayerPrefsX.GetVector2(fieldKey, Vector2.zero);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Vector3))
                 {
-                    var value = PlayerPrefsX.GetVector3(key_a, Vector3.zero);
+                    var value = PlayerPrefsX.GetVector3(fieldKey, Vector3.zero);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Quaternion))
                 {
-                    var value = PlayerPrefsX.GetQuaternion(key_a);
+                    var value = PlayerPrefsX.GetQuaternion(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Color))
                 {
-                    var value = PlayerPrefsX.GetColor(key_a);
+                    var value = PlayerPrefsX.GetColor(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(int[]))
                 {
-                    var value = PlayerPrefsX.GetIntArray(key_a);
+                    var value = PlayerPrefsX.GetIntArray(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(float[]))
                 {
-                    var value = PlayerPrefsX.GetFloatArray(key_a);
+                    var value = PlayerPrefsX.GetFloatArray(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(string[]))
                 {
-                    var value = PlayerPrefsX.GetStringArray(key_a);
+                    var value = PlayerPrefsX.GetStringArray(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Quaternion[]))
                 {
-                    var value = PlayerPrefsX.GetQuaternionArray(key_a);
+                    var value = PlayerPrefsX.GetQuaternionArray(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(Color[]))
                 {
-                    var value = PlayerPrefsX.GetColorArray(key_a);
+                    var value = PlayerPrefsX.GetColorArray(fieldKey);
                     field.SetValue(obj, value);
                 }
                 else if (field.FieldType == typeof(List<int>))
                 {
-                    var value = PlayerPrefsX.GetIntArray(key_a);
+                    var value = PlayerPrefsX.GetIntArray(fieldKey);
                     field.SetValue(obj, value.OfType<int>().ToList());
                 }
                 else if (field.FieldType == typeof(List<float>))
                 {
-                    var value = PlayerPrefsX.GetFloatArray(key_a);
+                    var value = PlayerPrefsX.GetFloatArray(fieldKey);
                     field.SetValue(obj, value.OfType<float>().ToList());
                 }
                 else if (field.FieldType == typeof(List<string>))
                 {
-                    var value = PlayerPrefsX.GetStringArray(key_a);
+                    var value = PlayerPrefsX.GetStringArray(fieldKey);
                     field.SetValue(obj, value.OfType<string>().ToList());
                 }
                 else if (field.FieldType == typeof(List<Quaternion>))
                 {
-                    var value = PlayerPrefsX.GetQuaternionArray(key_a);
+                    var value = PlayerPrefsX.GetQuaternionArray(fieldKey);
                     field.SetValue(obj, value.ToList());
                 }
                 else if (field.FieldType == typeof(List<Color>))
                 {
-                    var value = PlayerPrefsX.GetColorArray(key_a);
+                    var value = PlayerPrefsX.GetColorArray(fieldKey);
                     field.SetValue(obj, value.ToList());
                 }
                 else
@@ -169,101 +169,101 @@ namespace Assets.Rooster.Scripts.Utils
             {
                 foreach (var field in fields)
                 {
-                    var key = field.Name;
+                    var fieldName = field.Name;
                     // Must stay identical to the key format in GetObject or saved values can no
                     // longer be found.
-                    string key_a = string.Format("{0}-{1}-{2}-{3}", name, type, field.MemberType, key);
+                    string fieldKey = string.Format("{0}-{1}-{2}-{3}", name, type, field.MemberType, fieldName);
                     if (field.FieldType == typeof(int))
                     {
                         var d = (int) field.GetValue(value);
-                        PlayerPrefs.SetInt(key_a, d);
+                        PlayerPrefs.SetInt(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(float))
                     {
                         var d = (float) field.GetValue(value);
-                        PlayerPrefs.SetFloat(key_a, d);
+                        PlayerPrefs.SetFloat(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(string))
                     {
                         var d = (string) field.GetValue(value);
-                        PlayerPrefs.SetString(key_a, d);
+                        PlayerPrefs.SetString(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(long))
                     {
                         var d = (long) field.GetValue(value);
-                        PlayerPrefsX.SetLong(key_a, d);
+                        PlayerPrefsX.SetLong(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Vector2))
                     {
                         var d = (Vector2) field.GetValue(value);
-                        PlayerPrefsX.SetVector2(key_a, d);
+                        PlayerPrefsX.SetVector2(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Vector3))
                     {
                         var d = (Vector3) field.GetValue(value);
-                        PlayerPrefsX.SetVector3(key_a, d);
+                        PlayerPrefsX.SetVector3(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Quaternion))
                     {
                         var d = (Quaternion) field.GetValue(value);
-                        PlayerPrefsX.SetQuaternion(key_a, d);
+                        PlayerPrefsX.SetQuaternion(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Color))
                     {
                         var d = (Color) field.GetValue(value);
-                        PlayerPrefsX.SetColor(key_a, d);
+                        PlayerPrefsX.SetColor(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(int[]))
                     {
                         int[] d = (int[]) field.GetValue(value);
-                        PlayerPrefsX.SetIntArray(key_a, d);
+                        PlayerPrefsX.SetIntArray(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(float[]))
                     {
                         float[] d = (float[]) field.GetValue(value);
-                        PlayerPrefsX.SetFloatArray(key_a, d);
+                        PlayerPrefsX.SetFloatArray(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(string[]))
                     {
                         string[] d = (string[]) field.GetValue(value);
-                        PlayerPrefsX.SetStringArray(key_a, d);
+                        PlayerPrefsX.SetStringArray(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Quaternion[]))
                     {
                         Quaternion[] d = (Quaternion[]) field.GetValue(value);
-                        PlayerPrefsX.SetQuaternionArray(key_a, d);
+                        PlayerPrefsX.SetQuaternionArray(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(Color[]))
                     {
                         Color[] d = (Color[]) field.GetValue(value);
-                        PlayerPrefsX.SetColorArray(key_a, d);
+                        PlayerPrefsX.SetColorArray(fieldKey, d);
                     }
                     else if (field.FieldType == typeof(List<int>))
                     {
                         List<int> d = (List<int>) field.GetValue(value);
                         // A null list field throws on ToArray, which the catch turns into a false
                         // result.
-                        PlayerPrefsX.SetIntArray(key_a, d.ToArray());
+                        PlayerPrefsX.SetIntArray(fieldKey, d.ToArray());
                     }
                     else if (field.FieldType == typeof(List<float>))
                     {
                         List<float> d = (List<float>) field.GetValue(value);
-                        PlayerPrefsX.SetFloatArray(key_a, d.ToArray());
+                        PlayerPrefsX.SetFloatArray(fieldKey, d.ToArray());
                     }
                     else if (field.FieldType == typeof(List<string>))
                     {
                         List<string> d = (List<string>) field.GetValue(value);
-                        PlayerPrefsX.SetStringArray(key_a, d.ToArray());
+                        PlayerPrefsX.SetStringArray(fieldKey, d.ToArray());
                     }
                     else if (field.FieldType == typeof(List<Quaternion>))
                     {
                         var d = (List<Quaternion>) field.GetValue(value);
-                        PlayerPrefsX.SetQuaternionArray(key_a, d.ToArray());
+                        PlayerPrefsX.SetQuaternionArray(fieldKey, d.ToArray());
                     }
                     else if (field.FieldType == typeof(List<Color>))
                     {
                         var d = (List<Color>) field.GetValue(value);
-                        PlayerPrefsX.SetColorArray(key_a, d.ToArray());
+                        PlayerPrefsX.SetColorArray(fieldKey, d.ToArray());
                     }
                     else
                     {
