@@ -32,8 +32,8 @@ public class Bullets : BulletBase
 
         // A layerMask hit within 0.3 units to either side sends the bullet back to the pool at
         // once.
-        bool raycastRight = Physics2D.Linecast(transform.position, new Vector2(transform.position.x + 0.3f, transform.position.y), (int)layerMask);
-        bool raycastLeft = Physics2D.Linecast(transform.position, new Vector2(transform.position.x - 0.3f, transform.position.y), (int)layerMask);
+        bool raycastRight = Physics2D.Linecast(transform.position, new Vector2(transform.position.x + 0.3f, transform.position.y), layerMask);
+        bool raycastLeft = Physics2D.Linecast(transform.position, new Vector2(transform.position.x - 0.3f, transform.position.y), layerMask);
         if (raycastRight || raycastLeft)
         {
             Rooster.PoolUtils.Despawn(bulletTrans);

@@ -172,7 +172,7 @@ public class EnemyMove : EnemyBase
         isDie = true;
         boxCollider2D.enabled = false;
         SoundManager.Instance.PlaySound("enm_die");
-        Destroy(gameObject.transform.parent.gameObject);
+        Destroy(transform.parent.gameObject);
     }
 
     public void StopEnmPath()

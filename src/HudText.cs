@@ -10,7 +10,7 @@ public class HudText
 
         HudTextTrans.GetComponent<tk2dTextMesh>().text = coin.ToString();
 
-        HudTextTrans.DOMoveY(HudTextTrans.transform.position.y + 0.4f, 0.5f).OnComplete(() => {
+        HudTextTrans.DOMoveY(HudTextTrans.position.y + 0.4f, 0.5f).OnComplete(() => {
             Rooster.PoolUtils.Despawn(HudTextTrans);
         });
     }

@@ -16,9 +16,7 @@ public class JsonUtils{
 
         TextAsset txt_file_data = Resources.Load(from_file_txt, typeof(TextAsset)) as TextAsset;
 
-        T new_data = JsonFx.Json.JsonReader.Deserialize <T>(txt_file_data.text);
-
-        return new_data; 
+        return JsonFx.Json.JsonReader.Deserialize <T>(txt_file_data.text);
 	}
 
     public static string ExportDataString<T>(T inputDataObj)
@@ -28,8 +26,7 @@ public class JsonUtils{
 
     public static T ParserDataFromJsonString<T>(string json)
     {
-        T data = JsonFx.Json.JsonReader.Deserialize<T>(json);
-        return data;
+        return JsonFx.Json.JsonReader.Deserialize<T>(json);
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class MenuManager : SingletonGame<MenuManager>
 
             GameSharePref.SaveLife(3);
             GameSharePref.SaveStage("1-1");
-            GameSharePref.SavePlayerStatus(1);
+            GameSharePref.SavePlayerStatus((int)PlayerStatus.Mara);
 
             GameSharePref.SetFirst();
         }
@@ -60,7 +60,7 @@ public class MenuManager : SingletonGame<MenuManager>
 
         SingletonGame<AdmobManager>.Instance.ShowBanner();
         // Runs on every menu start, so the status is reset to 1 each time.
-        GameSharePref.SavePlayerStatus(1);
+        GameSharePref.SavePlayerStatus((int)PlayerStatus.Mara);
     }
 
     private void OnClickSound(tk2dButton source)

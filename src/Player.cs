@@ -719,17 +719,17 @@ public class Player : MonoBehaviour
 
     public bool IsSmall()
     {
-        return (playerStatus == 1) ? true : false;
+        return playerStatus == 1;
     }
 
     public bool IsBig()
     {
-        return (playerStatus == 2) ? true : false;
+        return playerStatus == 2;
     }
 
     public bool IsBullet()
     {
-        return (playerStatus == 3) ? true : false;
+        return playerStatus == 3;
     }
 
     public void SortPlayer( int sortorder)

@@ -112,12 +112,12 @@ namespace Assets.Rooster.Scripts.Utils
                 else if (field.FieldType == typeof(List<int>))
                 {
                     var value = PlayerPrefsX.GetIntArray(fieldKey);
-                    field.SetValue(obj, value.OfType<int>().ToList());
+                    field.SetValue(obj, value.ToList());
                 }
                 else if (field.FieldType == typeof(List<float>))
                 {
                     var value = PlayerPrefsX.GetFloatArray(fieldKey);
-                    field.SetValue(obj, value.OfType<float>().ToList());
+                    field.SetValue(obj, value.ToList());
                 }
                 else if (field.FieldType == typeof(List<string>))
                 {
